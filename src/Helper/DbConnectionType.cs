@@ -1,0 +1,10 @@
+namespace RalleLor.TMS.SIData.Helper
+{
+    public enum DbConnectionType
+    {
+        SqlServer,
+        MySql,
+        Oracle,
+        Postgres
+    }
+}
