@@ -19,7 +19,7 @@ namespace RalleLor.TMS.SIData
         /// Stays null for every type but MySql, or when the build fails, so the session methods
         /// then throw NullReferenceException.
         /// </summary>
-        static readonly ISessionFactory localDbSession;
+        static readonly ISessionFactory sessionFactory;
 
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace RalleLor.TMS.SIData
                         break;
                     case Helper.DbConnectionType.MySql:
                         // Mappings are taken from this assembly's fluent mapping classes.
-                        localDbSession = Fluently.Configure()
+                        sessionFactory = Fluently.Configure()
                            .Database(MySQLConfiguration.Standard.ConnectionString(Helper.Config.ConString))
                            .Mappings(m => m.FluentMappings.AddFromAssembly(Assembly.GetExecutingAssembly()))
                            .BuildSessionFactory();
@@ -69,7 +69,7 @@ namespace RalleLor.TMS.SIData
         public static ISession GetCurrentSession()
         {
 
-            return localDbSession.OpenSession();
+            return sessionFactory.OpenSession();
 
 
 
@@ -80,24 +80,23 @@ namespace RalleLor.TMS.SIData
         /// </summary>
         public static void CloseSession()
         {
-            localDbSession.Close();
+            sessionFactory.Close();
         }
 
         /// <summary>
-        /// Use only Whel singout from system
+        /// Use only when signing out of the system.
         /// </summary>
         public static void CloseSessionFactory()
         {
-            if (localDbSession != null)
+            if (sessionFactory != null)
             {
-                localDbSession.Close();
+                sessionFactory.Close();
             }
         }
 
         public static ISession OpenSession()
         {
-            var _session = GetCurrentSession();
-            return _session;
+            return GetCurrentSession();
         }
 
     }
