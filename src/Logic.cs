@@ -42,7 +42,7 @@ namespace RalleLor.TMS.SIData
         /// </summary>
         public static DataSet GetDataTableByProcedure(Dictionary<string, string> prams, string ProcedureName, int type = 0)
         {
-            DataSet dt = new DataSet();
+            DataSet ds = new DataSet();
             try
             {
 
@@ -52,7 +52,7 @@ namespace RalleLor.TMS.SIData
                     case DbConnectionType.SqlServer:
                         break;
                     case DbConnectionType.MySql:
-                        dt = MySqlHelperDAL.GetDataTableByProcedure(prams, ProcedureName, type);
+                        ds = MySqlHelperDAL.GetDataTableByProcedure(prams, ProcedureName, type);
                         break;
                 }
             }
@@ -60,7 +60,7 @@ namespace RalleLor.TMS.SIData
             {
 
             }
-            return dt;
+            return ds;
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace RalleLor.TMS.SIData
         /// </summary>
         public static int ExecuteProcedure(Dictionary<string, string> prams, string ProcedureName, int type = 0)
         {
-            int id=0;
+            int affectedRows=0;
             try
             {
                 switch (Config.DbType)
@@ -76,7 +76,7 @@ namespace RalleLor.TMS.SIData
                     case DbConnectionType.SqlServer:
                         break;
                     case DbConnectionType.MySql:
-                        id = MySqlHelperDAL.ExecuteProcedure(prams, ProcedureName, type);
+                        affectedRows = MySqlHelperDAL.ExecuteProcedure(prams, ProcedureName, type);
                         break;
                 }
             }
@@ -84,19 +84,18 @@ namespace RalleLor.TMS.SIData
             {
 
             }
-            return id;
+            return affectedRows;
         }
 
         #endregion
 
         #region Insert/Update/Delete Function
         /// <summary>
-        /// The result is the affected-row count from the helper, not a generated id, despite the
-        /// local name.
+        /// The result is the affected-row count from the helper, not a generated id.
         /// </summary>
         public static int ExecuteIUQuery(string Query,int type=0)
         {
-            int id = 0;
+            int affectedRows = 0;
             try
             {
                 switch (Config.DbType)
@@ -104,7 +103,7 @@ namespace RalleLor.TMS.SIData
                     case DbConnectionType.SqlServer:
                         break;
                     case DbConnectionType.MySql:
-                        id = MySqlHelperDAL.ExecuteIUQuery(Query, type);
+                        affectedRows = MySqlHelperDAL.ExecuteIUQuery(Query, type);
                         break;
   
                 }
@@ -113,7 +112,7 @@ namespace RalleLor.TMS.SIData
             {
 
             }
-            return id;
+            return affectedRows;
         }
 
 

@@ -51,7 +51,7 @@ namespace RalleLor.TMS.SIData
         #region Procedure Function
         public static DataSet GetDataTableByProcedure(Dictionary<string, string> prams, string ProcedureName, int type = 0)
         {
-            DataSet _dt = new DataSet();
+            DataSet _ds = new DataSet();
             try
             {
                 using (MySqlConnection con = new MySqlConnection(Helper.Config.ConString))
@@ -75,7 +75,7 @@ namespace RalleLor.TMS.SIData
                         }
                         using (MySqlDataAdapter da = new MySqlDataAdapter(cmd))
                         {
-                            da.Fill(_dt);
+                            da.Fill(_ds);
                         }
                     }
                 }
@@ -85,7 +85,7 @@ namespace RalleLor.TMS.SIData
                 Helper.Helper.WriteLog(string.Format("GetDataTableByProcedure. Error: "), ex.Message);
             }
 
-            return _dt;
+            return _ds;
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace RalleLor.TMS.SIData
         /// </summary>
         public static int ExecuteProcedure(Dictionary<string, string> prams, string ProcedureName, int type = 0)
         {
-            int id = 0;
+            int affectedRows = 0;
             try
             {
                 using (MySqlConnection con = new MySqlConnection(Helper.Config.ConString))
@@ -115,7 +115,7 @@ namespace RalleLor.TMS.SIData
                         // The explicit Close is redundant with the using block's dispose, which
                         // also closes the connection if ExecuteNonQuery throws.
                         if (con.State == ConnectionState.Closed) con.Open();
-                        id = cmd.ExecuteNonQuery();
+                        affectedRows = cmd.ExecuteNonQuery();
                         if (con.State == ConnectionState.Open) con.Close();
                     }
                 }
@@ -125,7 +125,7 @@ namespace RalleLor.TMS.SIData
                 Helper.Helper.WriteLog(string.Format("ExecuteProcedure. Error: "), ex.Message);
             }
 
-            return id;
+            return affectedRows;
         }
 
 
@@ -139,7 +139,7 @@ namespace RalleLor.TMS.SIData
         /// </summary>
         public static int ExecuteIUQuery(string Query, int type = 0)
         {
-            int id = 0;
+            int affectedRows = 0;
             try
             {
                 using (MySqlConnection con = new MySqlConnection(Helper.Config.ConString))
@@ -150,7 +150,7 @@ namespace RalleLor.TMS.SIData
                         if (con.State == ConnectionState.Closed) con.Open();
                         // The affected-row count for INSERT, UPDATE or DELETE; it stays 0 when the
                         // statement throws.
-                        id = cmd.ExecuteNonQuery();
+                        affectedRows = cmd.ExecuteNonQuery();
                         if (con.State == ConnectionState.Open) con.Close();
                     }
                 }
@@ -160,7 +160,7 @@ namespace RalleLor.TMS.SIData
                 Helper.Helper.WriteLog(string.Format("ExecuteIUQuery. Error: "), ex.Message);
             }
 
-            return id;
+            return affectedRows;
         }
         #endregion
     }
