@@ -39,7 +39,7 @@ namespace RalleLor.TMS.SIData
             {
                 // The error is logged with the message only and then swallowed; the caller gets an
                 // empty table back.
-                Helper.Helper.WriteLog(string.Format("GetDataTableByQuery. Error: "), ex.Message);
+                Helper.Helper.WriteLog("GetDataTableByQuery. Error: ", ex.Message);
             }
 
             return _dt;
@@ -82,7 +82,7 @@ namespace RalleLor.TMS.SIData
             }
             catch (Exception ex)
             {
-                Helper.Helper.WriteLog(string.Format("GetDataTableByProcedure. Error: "), ex.Message);
+                Helper.Helper.WriteLog("GetDataTableByProcedure. Error: ", ex.Message);
             }
 
             return _ds;
@@ -122,7 +122,7 @@ namespace RalleLor.TMS.SIData
             }
             catch (Exception ex)
             {
-                Helper.Helper.WriteLog(string.Format("ExecuteProcedure. Error: "), ex.Message);
+                Helper.Helper.WriteLog("ExecuteProcedure. Error: ", ex.Message);
             }
 
             return affectedRows;
@@ -157,7 +157,7 @@ namespace RalleLor.TMS.SIData
             }
             catch (Exception ex)
             {
-                Helper.Helper.WriteLog(string.Format("ExecuteIUQuery. Error: "), ex.Message);
+                Helper.Helper.WriteLog("ExecuteIUQuery. Error: ", ex.Message);
             }
 
             return affectedRows;
